@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class Controller : MonoBehaviour
+{
+    string idBanner = "ca-app-pub-0000000000000000/0000000000";
+    string idIntertitial = "ca-app-pub-0000000000000000/1111111111";
+
+    public void LoadBanner()
+    {
+        Debug.Log("Load Banner: " + idBanner);
+        OnlineManager.BannerLoad(idBanner);
+    }
+
+    public void ShowBanner()
+    {
+        Debug.Log("Show Banner");
+        OnlineManager.BannerShow(TextAnchor.LowerCenter);
+    }
+
+    public void HiddenBanner()
+    {
+        Debug.Log("Hidden Banner");
+        OnlineManager.BannerHide();
+    }
+
+    public void LoadIntertitial()
+    {
+        Debug.Log("Load Intertitial ID: " + idIntertitial);
+        OnlineManager.IntertitisalLoad(idIntertitial);
+    }
+
+    public void ShowIntertitial()
+    {
+        Debug.Log("Show Intertitial");
+        OnlineManager.IntertitisalShow();
+    }
+}
