@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class ButtonGame : MonoBehaviour {
 	[SerializeField]
@@ -184,25 +183,6 @@ public class ButtonGame : MonoBehaviour {
 				UIButton.instan.ChangSprite (objClick, TypeButton.bg_Pikachu, false, 1);
 			}
 		}
-	}
-	/// <summary>
-	/// Returns false when any middle point of the path lies on a tile. The first and last points
-	/// are not checked.
-	/// </summary>
-	bool CheckLisPosMove (List<Vector3> lis_Point)
-	{
-		GameObject objCheck;
-		bool checkBug = false;
-		for (int i = 1; i < lis_Point.Count - 1; i++) {
-			objCheck = CreatMap.instan.FindObjByPos (GameController.instan.parentPikachu, lis_Point [i]);
-			if (objCheck != null) {
-				checkBug = true;
-				print ("ObjPikachuOn: " + objCheck);
-				return false;
-			}
-		}
-		print ("Bug " + checkBug);
-		return true;
 	}
 	float timeClickPause;
 	float timeEatOld;

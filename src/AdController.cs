@@ -1,9 +1,22 @@
 using UnityEngine;
 
-public class Controller : MonoBehaviour
+public class AdController : MonoBehaviour
 {
+    public static AdController instan;
+    string linkShare = "https://play.google.com/store/apps/details?id=com.example.game";
     string idBanner = "ca-app-pub-0000000000000000/0000000000";
     string idIntertitial = "ca-app-pub-0000000000000000/1111111111";
+
+    void Awake()
+    {
+        instan = this;
+    }
+
+    public void Share()
+    {
+        Debug.Log("Share: " + linkShare);
+        Application.OpenURL(linkShare);
+    }
 
     public void LoadBanner()
     {

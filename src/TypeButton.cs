@@ -1,0 +1,5 @@
+public enum TypeButton
+{
+	bg_FeatureGamePlay,
+	bg_Pikachu
+}

@@ -1,0 +1,4 @@
+public enum TypeText
+{
+	str_EndItem
+}
