@@ -445,5 +445,5 @@ namespace UnityEngine
 	public class SerializeField : Attribute { }
 	public class HideInInspector : Attribute { }
 
-	public enum TextAnchor { UpperCenter, MiddleCenter, LowerCenter }
+	public enum TextAnchor { LowerCenter }
 }
