@@ -37,7 +37,6 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject obj in objects.ToList()) Object.Destroy(obj);
-			objects.Clear();
 			coroutines.Clear();
 			printed.Clear();
 			levelToLoad = null;
