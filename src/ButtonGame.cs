@@ -22,10 +22,12 @@ public class ButtonGame : MonoBehaviour {
 	{
 		if (Input.GetMouseButtonDown (0)) {
 			if(isClickButton){
+				bool isHitCollider = false;
 				for(int ncam = 0; ncam < Camera.allCameras.Length ; ncam++){
 					var cam = Camera.allCameras[ncam];
 					var ray = cam.ScreenPointToRay (Input.mousePosition);
 					if (Physics.Raycast (ray, out hit)) {
+						isHitCollider = true;
 						string name = hit.collider.gameObject.name;
 						GameObject objClick = hit.collider.gameObject;
 						GameController.instan.PateColorWhileObjSuggest ();
@@ -90,10 +92,11 @@ public class ButtonGame : MonoBehaviour {
 								}
 							}
 						}
-					} else {
-						// A click that misses every collider deselects the current tiles.
-						ClearLisObj (lis_ObjClick);
 					}
+				}
+				if (!isHitCollider) {
+					// A click that misses every collider in every camera deselects the current tiles.
+					ClearLisObj (lis_ObjClick);
 				}
 			}
 		}

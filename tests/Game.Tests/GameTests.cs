@@ -145,9 +145,10 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TapOnNothing_ClearsSelection()
+	public void TapOnNothingInEveryCamera_ClearsSelection()
 	{
 		Start();
+		new GameObject("Far Camera").AddComponent<Camera>().transform.position = new Vector3(100, 0, -10);
 		GameObject tile = Tiles()[0];
 		TapTile(tile);
 		Assert.True(Selected(tile));
