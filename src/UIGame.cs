@@ -533,14 +533,11 @@ public class UIGame : MonoBehaviour
     /// </summary>
     void fixPos()
     {
-        List<Vector3> Pos = lis_PosPikachu;
-        GameObject VeriObj = obj_ParentPikachu;
-        GameObject OffObj = obj_ParentPikachuOff;
         int i = 0;     
-        foreach (Vector3 item in Pos)
+        foreach (Vector3 item in lis_PosPikachu)
         {
-            if (CreatMap.instan.FindObjByPos(VeriObj, item) == null
-                && CreatMap.instan.FindObjByPos(OffObj, item) == null)
+            if (CreatMap.instan.FindObjByPos(obj_ParentPikachu, item) == null
+                && CreatMap.instan.FindObjByPos(obj_ParentPikachuOff, item) == null)
             {
                 GameObject OBJ = new GameObject("0");
                 OBJ.transform.SetParent(obj_ParentPikachuOff.transform);
