@@ -19,35 +19,34 @@ public class CallAnotherApp : MonoBehaviour
     /// <param name="nameID"></param>
     public static void OpenApp(string nameID, string url)
     {
-        bool flag = false;
-        string package = nameID;
+        bool isLaunchError = false;
         AndroidJavaClass androidJC = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject activityJO = androidJC.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject PackageManager = activityJO.Call<AndroidJavaObject>("getPackageManager");
-        AndroidJavaObject aJO = null;
+        AndroidJavaObject packageManagerJO = activityJO.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaObject intentJO = null;
         try
         {
-            aJO = PackageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", package);
+            intentJO = packageManagerJO.Call<AndroidJavaObject>("getLaunchIntentForPackage", nameID);
         }
         catch (Exception)
         {
-            flag = true;
+            isLaunchError = true;
         }
 
-        if (flag || aJO == null)
+        if (isLaunchError || intentJO == null)
         {
             Application.OpenURL(url);
         }
         else
         {
-            activityJO.Call("startActivity", aJO);
+            activityJO.Call("startActivity", intentJO);
         }
         androidJC.Dispose();
         activityJO.Dispose();
-        PackageManager.Dispose();
-        if (aJO != null)
+        packageManagerJO.Dispose();
+        if (intentJO != null)
         {
-            aJO.Dispose();
+            intentJO.Dispose();
         }
 
     }
