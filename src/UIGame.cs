@@ -136,8 +136,8 @@ public class UIGame : MonoBehaviour
         lis_OrderLay.Clear();
         for (int i = 0; i < row; i++)
         {
-            PikachuLine liePikachuStart = new PikachuLine();
-            lis_PikachuRow.Add(liePikachuStart);
+            PikachuLine lie_PikachuRow = new PikachuLine();
+            lis_PikachuRow.Add(lie_PikachuRow);
 
             for (int j = 0; j < colum; j++)
             {
@@ -156,10 +156,10 @@ public class UIGame : MonoBehaviour
                     {
                         height1 = i * v2_DisPikachu.y;
                     }
-                    GameObject OBJ = new GameObject("0");
-                    OBJ.transform.SetParent(parentPikachuOff.transform);
-                    OBJ.transform.localPosition = new Vector2(j * v2_DisPikachu.x, i * v2_DisPikachu.y);
-                    lis_PikachuRow[i].lis_PikachuLine.Add(OBJ);
+                    GameObject objOff = new GameObject("0");
+                    objOff.transform.SetParent(parentPikachuOff.transform);
+                    objOff.transform.localPosition = new Vector2(j * v2_DisPikachu.x, i * v2_DisPikachu.y);
+                    lis_PikachuRow[i].lis_PikachuLine.Add(objOff);
                 }
                 else
                 {
@@ -539,9 +539,9 @@ public class UIGame : MonoBehaviour
             if (CreatMap.instan.FindObjByPos(obj_ParentPikachu, item) == null
                 && CreatMap.instan.FindObjByPos(obj_ParentPikachuOff, item) == null)
             {
-                GameObject OBJ = new GameObject("0");
-                OBJ.transform.SetParent(obj_ParentPikachuOff.transform);
-                OBJ.transform.localPosition = item;
+                GameObject objOff = new GameObject("0");
+                objOff.transform.SetParent(obj_ParentPikachuOff.transform);
+                objOff.transform.localPosition = item;
                 i++;
                 if (i == 2) break;
             }
